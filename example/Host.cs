@@ -57,6 +57,7 @@ public static class Host {
 
 	static void Frame () {
 		Time.deltaTime = 1f / 60;
+		Social.mainThread = System.Threading.Thread.CurrentThread;
 		GUI.matrix = Matrix4x4.identity;
 		GUI.color = new Color(1, 1, 1, 1);
 		GUI.texts.Clear();

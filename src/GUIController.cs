@@ -162,7 +162,6 @@ public class GUIController : MonoBehaviour {
 				fadeTexture.SetPixel(0,0, new Color32(255, 197, 224, (byte)(fadeValue*255)));
 				fadeTexture.Apply();
 				GUI.DrawTexture(new Rect(0,0,w,h), fadeTexture);
-				fadeValue += Time.deltaTime * 1.5f;
 				// At 1.5 per second the alpha passes 0.985 after about 0.66 s, then the menu
 				// loads.
 				if (fadeTexture.GetPixel(0,0).a > 0.985f) {
@@ -174,7 +173,7 @@ public class GUIController : MonoBehaviour {
 
 			// Full-screen invisible button catches a tap anywhere. It is drawn after the real
 			// buttons, so they consume their taps first.
-			if (GUI.Button (new Rect(0,0,3000,1000),"<size=72>Restart</size>")) {
+			if (GUI.Button (new Rect(0,0,3000,h),"<size=72>Restart</size>")) {
 				deathPos = 2200;
 				menuPos = -1200;
 			}
@@ -236,6 +235,9 @@ public class GUIController : MonoBehaviour {
 	void Update () {
 		deathOffset = Mathf.Lerp(deathOffset,deathPos, 5f * Time.deltaTime);
 		menuOffset = Mathf.Lerp(menuOffset,menuPos, 5f * Time.deltaTime);
+		// OnGUI runs for several events a frame, so the exit fade advances here, once a frame.
+		if (exit)
+			fadeValue += Time.deltaTime * 1.5f;
 
 		// For the first five seconds (0.2 per second up to 1) the TAP hints and score fade by
 		// their gradients. After that the hints stop drawing and the score is fully opaque.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Threading;
 using GoogleMobileAds.Api;
 
 public class Manager : MonoBehaviour {
@@ -10,7 +9,6 @@ public class Manager : MonoBehaviour {
 	public GameObject alpha;
 	public GameObject GUIController;
 	private InterstitialAd interstitial;
-	Thread uploadScore;
 	float timeBuff = 0;
 	
 	// Use this for initialization
@@ -48,8 +46,6 @@ public class Manager : MonoBehaviour {
 		
 		if (PlayerPrefs.GetInt("Particles") == 0) transform.Find("Tiny Lines").particleSystem.Stop();
 		else transform.Find("Tiny Lines").particleSystem.Play();
-		
-		uploadScore = new Thread(reportScore);
 	}
 	
 	public void gameOver()
@@ -81,11 +77,9 @@ public class Manager : MonoBehaviour {
 		GUIController.GetComponent<GUIController>().deathPos = 460;
 		GUIController.GetComponent<GUIController>().menuPos = 775;
 		gameState = 1;
-		// hS must be set before the thread starts, because reportScore reads it.
+		// hS must be set before reportScore, because it reads it; the Social API runs on the main thread.
 		hS = PlayerPrefs.GetInt("HighScoreLvl1");
-		// A Thread can be started only once, so a used one is replaced before starting it again.
-		if (uploadScore.ThreadState != ThreadState.Unstarted) uploadScore = new Thread(reportScore);
-		uploadScore.Start();
+		reportScore();
 		
 		//upload to G+
 		if (coinCount == PlayerPrefs.GetInt("HighScoreLvl1"))

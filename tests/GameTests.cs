@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
@@ -205,7 +204,6 @@ public class GameTests : IDisposable {
 			Host.Load("Testscene");
 			Run("pref HighScoreLvl1 " + best);
 			Crash();
-			((Thread)Private("uploadScore")).Join();
 			for (int id = 1; id <= 5; id++)
 				Assert.Equal(id <= reported, printed.ToString().Contains("ReportProgress: YOUR_ACHIEVEMENT_ID_" + id + " "));
 		}

@@ -1,9 +1,11 @@
 // Stand-in for the Unity engine, which is not here: the stored settings, kept in memory, and what
 // reaches outside the game (the player, the browser, the platform's social service, the log), each
 // of which prints one line. No sign-in service is here, so the local user is never authenticated
-// and no report succeeds.
+// and no report succeeds. As in the engine, the social service answers only on the main thread, the
+// one that runs the frames.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace UnityEngine {
 	public static class PlayerPrefs {
@@ -53,13 +55,18 @@ namespace UnityEngine {
 
 	public static class Social {
 		public static readonly LocalUser localUser = new LocalUser();
+		internal static Thread mainThread;
 
 		public static void ReportScore (long score, string board, Action<bool> callback) {
+			if (Thread.CurrentThread != mainThread)
+				return;
 			Console.WriteLine("ReportScore: " + score + " to " + board);
 			callback(false);
 		}
 
 		public static void ReportProgress (string achievementID, double progress, Action<bool> callback) {
+			if (Thread.CurrentThread != mainThread)
+				return;
 			Console.WriteLine("ReportProgress: " + achievementID + " " + progress);
 			callback(false);
 		}
