@@ -10,6 +10,6 @@ public class AlphaLayerBehaviour : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Tracks the ball in x and y; z stays fixed at -1 whatever the ball's depth.
-		transform.position = new Vector3(ball.position.x,ball.position.y,-0.0f - 1f);
+		transform.position = new Vector3(ball.position.x,ball.position.y,-1f);
 	}
 }

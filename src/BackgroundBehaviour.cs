@@ -15,7 +15,7 @@ public class BackgroundBehaviour : MonoBehaviour {
 	void Update () {
 
 		// Follows the ball in x and y at a fixed depth of 10.
-		transform.position = new Vector3(ball.position.x,ball.position.y,0.0f + 10f);
+		transform.position = new Vector3(ball.position.x,ball.position.y,10f);
 			  
 		// Each frame this overrides the color0 set in Start.
 		GetComponent<SpriteRenderer>().color = new Color32(217, 179, 213, 255);

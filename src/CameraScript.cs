@@ -17,13 +17,13 @@ public class CameraScript : MonoBehaviour {
 		// Later checks override earlier ones: 0-4 turns gives -2.75, 5-14 gives -3.25, 15-29 gives
 		// -4.0, 30 and up gives -4.5.
 		if (manager.GetComponent<Manager>().coinCount >= 0)
-			cameraOffset = -0 - 2.75f;
+			cameraOffset = -2.75f;
 		if (manager.GetComponent<Manager>().coinCount >= 5)
-			cameraOffset = -0 - 3.25f;
+			cameraOffset = -3.25f;
 		if (manager.GetComponent<Manager>().coinCount >= 15)
-			cameraOffset = -0 - 4.0f;
+			cameraOffset = -4.0f;
 		if (manager.GetComponent<Manager>().coinCount >= 30)
-			cameraOffset = -0 - 4.5f;
+			cameraOffset = -4.5f;
 
 		transform.rotation = Ball.rotation;
 		// Only z is eased here; copying the ball's rotation makes turns rotate the view.
