@@ -237,7 +237,7 @@ public class GUIController : MonoBehaviour {
 		menuOffset = Mathf.Lerp(menuOffset,menuPos, 5f * Time.deltaTime);
 		// OnGUI runs for several events a frame, so the exit fade advances here, once a frame.
 		if (exit)
-			fadeValue += Time.deltaTime * 1.5f;
+			fadeValue += Time.deltaTime * fadeSpeed;
 
 		// For the first five seconds (0.2 per second up to 1) the TAP hints and score fade by
 		// their gradients. After that the hints stop drawing and the score is fully opaque.
