@@ -50,13 +50,11 @@ public class BallBehaviour : MonoBehaviour {
 
 	void checkCollisions() {
 		if (!noClip)
-			foreach (object obj in TerrainGen.transform) {  
-				foreach (Transform child in (Transform)obj) {
-					GameObject child2 = child.gameObject;
-					Bounds bounds1 = GetComponent<Renderer>().bounds;
+			foreach (Transform line in TerrainGen.transform) {  
+				foreach (Transform block in line) {
 					// Overlap alone isn't a hit: the block's LineCollider must report isColliding.
 					// Every grandchild of TerrainGen needs a Renderer and a LineCollider.
-					if (bounds1.Intersects(child2.GetComponent<Renderer>().bounds) && child2.GetComponent<LineCollider>().isColliding)
+					if (GetComponent<Renderer>().bounds.Intersects(block.GetComponent<Renderer>().bounds) && block.GetComponent<LineCollider>().isColliding)
 					{
 						collided = true;
 						GetComponent<Renderer>().enabled = false;
@@ -126,8 +124,7 @@ public class BallBehaviour : MonoBehaviour {
 				rotateSelf();
 				
 				//DOWN
-				float timedelta = 0.0f;
-				timedelta = Time.deltaTime;
+				float timedelta = Time.deltaTime;
 				// Caps one slow frame's drop at 0.05 × FallSpeed, at most 0.225 units at the 4.5
 				// cap.
 				if (timedelta > 0.05f) timedelta = 0.05f;

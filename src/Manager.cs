@@ -84,7 +84,7 @@ public class Manager : MonoBehaviour {
 		//upload to G+
 		if (coinCount == PlayerPrefs.GetInt("HighScoreLvl1"))
 		{
-			Social.ReportScore((long)PlayerPrefs.GetInt("HighScoreLvl1"), "YOUR_LEADERBOARD_ID", (bool success) => {
+			Social.ReportScore(PlayerPrefs.GetInt("HighScoreLvl1"), "YOUR_LEADERBOARD_ID", (bool success) => {
     			if (success)
     			{
     				Debug.Log("Uploaded score");
@@ -136,17 +136,15 @@ public class Manager : MonoBehaviour {
 		ball.rotation = Quaternion.identity;
 		ball.gameObject.GetComponent<BallBehaviour>().Reset();
 		
-		transform.Find("Main Camera").rotation = Quaternion.identity * Quaternion.Euler(new Vector3(0,0,0));
+		transform.Find("Main Camera").rotation = Quaternion.identity;
 		transform.Find("Main Camera").position = new Vector3(transform.Find("Main Camera").position.x, transform.Find("Main Camera").position.y, -6);
 		
 		// The coin count is cleared before coins are shown again, so a new run starts from zero.
 		coinCount = 0;
 		
-		GameObject coin;
 		foreach (Transform item in transform.Find("CoinGroup"))
         {
-            coin = item.gameObject;
-            coin.GetComponent<CoinBehaviour>().reveal();
+            item.GetComponent<CoinBehaviour>().reveal();
         }
 		
 		transform.Find("TerrainGen").GetComponent<TerrainGenerator>().beginInit();
