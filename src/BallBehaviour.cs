@@ -111,11 +111,11 @@ public class BallBehaviour : MonoBehaviour {
 					if (Input.GetKeyDown("a"))
 						rotateBuff += -90.0f;
 					
-					foreach (Touch touchthing in Input.touches) {
-						if (touchthing.phase == TouchPhase.Began) {
-							if (touchthing.position.x >= Screen.width/2)
+					foreach (Touch touch in Input.touches) {
+						if (touch.phase == TouchPhase.Began) {
+							if (touch.position.x >= Screen.width/2)
 								rotateBuff += 90.0f;
-							if (touchthing.position.x < Screen.width/2)
+							if (touch.position.x < Screen.width/2)
 								rotateBuff += -90.0f;
 						}
 					}

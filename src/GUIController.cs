@@ -202,21 +202,21 @@ public class GUIController : MonoBehaviour {
 	/// right plus a corner piece. Always returns 1.
 	/// </summary>
 	public int boxMaker(float left, float top, float width, float height, int shadow) {
-		Rect box1 = new Rect(left,top,width,height);
-		GUI.Box(box1, GUIContent.none);
+		Rect box = new Rect(left,top,width,height);
+		GUI.Box(box, GUIContent.none);
 		
 		if (shadow == 1) {
-			GUI.DrawTexture(new Rect(box1.x + 5,box1.y + box1.height,box1.width - 5,13),shadowTextureB);
-			GUI.DrawTexture(new Rect(box1.x + box1.width,box1.y + 5,13,box1.height - 5),shadowTextureR);
-			GUI.DrawTexture(new Rect(box1.x + box1.width,box1.y + box1.height,13,13),shadowTextureC);
+			GUI.DrawTexture(new Rect(box.x + 5,box.y + box.height,box.width - 5,13),shadowTextureB);
+			GUI.DrawTexture(new Rect(box.x + box.width,box.y + 5,13,box.height - 5),shadowTextureR);
+			GUI.DrawTexture(new Rect(box.x + box.width,box.y + box.height,13,13),shadowTextureC);
 		}
 		return 1;
 	}
 
 	public bool buttonMaker(float left, float top, float width, float height, string text, int shadow) {
 		bool answer = false;
-		Rect box1 = new Rect(left,top,width,height);
-		if(GUI.Button(box1,text)) {
+		Rect box = new Rect(left,top,width,height);
+		if(GUI.Button(box,text)) {
 			answer = true;
 			// The click sound plays only when SFX is 1.
 			if(PlayerPrefs.GetInt ("SFX") == 1)
@@ -224,9 +224,9 @@ public class GUIController : MonoBehaviour {
 		}
 		
 		if (shadow == 1) {
-			GUI.DrawTexture(new Rect(box1.x + 5,box1.y + box1.height,box1.width - 5,13),shadowTextureB);
-			GUI.DrawTexture(new Rect(box1.x + box1.width,box1.y + 5,13,box1.height - 5),shadowTextureR);
-			GUI.DrawTexture(new Rect(box1.x + box1.width,box1.y + box1.height,13,13),shadowTextureC);
+			GUI.DrawTexture(new Rect(box.x + 5,box.y + box.height,box.width - 5,13),shadowTextureB);
+			GUI.DrawTexture(new Rect(box.x + box.width,box.y + 5,13,box.height - 5),shadowTextureR);
+			GUI.DrawTexture(new Rect(box.x + box.width,box.y + box.height,13,13),shadowTextureC);
 		}
 		return answer;
 	}
