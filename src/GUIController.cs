@@ -156,7 +156,6 @@ public class GUIController : MonoBehaviour {
 			GUI.skin.button.hover.background = whiteSq;
 			GUI.skin.button.active.background = whiteSq;
 			GUI.skin.button.alignment = TextAnchor.MiddleLeft;
-			GUI.skin.button.alignment = TextAnchor.MiddleLeft;
 
 			if (exit) {
 				fadeTexture.SetPixel(0,0, new Color32(255, 197, 224, (byte)(fadeValue*255)));
